@@ -66,7 +66,8 @@ namespace UnityEngine {
 	public class BoxCollider : Component {
 	}
 
-	// Mass 1: a force or torque changes the velocity by itself times the frame's length
+	// Mass 1: a force or torque changes the velocity by itself times the frame's length, applied as
+	// it is added, so a velocity set later in the frame holds; the physics step moves the body
 	public class Rigidbody : Component {
 		public Vector3 velocity, angularVelocity;
 		public float maxAngularVelocity = 7f;
