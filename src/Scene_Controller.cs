@@ -23,14 +23,14 @@ public class Scene_Controller : MonoBehaviour {
 	}
 
 	public void SaveDataReset() {
-		// This resets PlayerPrefs keys, which are separate from save.dat that
-		// TitleScreen_Controller reads, so the displayed times shown afterward come from these
-		// keys.
+		// This resets the PlayerPrefs keys, which the times shown afterward come from, and through
+		// TitleScreen_Controller the records in save.dat and the loaded times the stages compare.
 		PlayerPrefs.SetFloat ("Oblarel_BallRollGame_Stage1Time", 999f);
 		PlayerPrefs.SetFloat ("Oblarel_BallRollGame_Stage2Time", 999f);
 		PlayerPrefs.SetFloat ("Oblarel_BallRollGame_Stage3Time", 999f);
 		PlayerPrefs.SetFloat ("Oblarel_BallRollGame_Stage4Time", 999f);
 		PlayerPrefs.Save ();
+		FindObjectOfType<TitleScreen_Controller> ().SaveDataCreate ();
 
 		// The -1 default appears only if a key is missing, which cannot happen right after the
 		// sets above.

@@ -11,7 +11,7 @@ public class TitleScreen_Controller : MonoBehaviour {
 	public static float[] stagetime = new float[4];
 
 	// セーブデータ作成
-	void SaveDataCreate() {
+	public void SaveDataCreate() {
 		// 999 marks a stage with no recorded time, so any real finish beats it.
 		stagetime[0] = 999f;
 		stagetime[1] = 999f;

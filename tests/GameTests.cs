@@ -78,12 +78,14 @@ public class GameTests : IDisposable {
 		}
 	}
 
-	// The labels read what SaveDataReset stored in PlayerPrefs
+	// The labels read what SaveDataReset stored in PlayerPrefs, then save.dat when the title comes back
 	[Fact]
 	public void TimeResetShowsTheResetTimes () {
 		WriteSave ("BRGSAVE", 276);
 		Host.Start ();
 		Host.Click ("SaveDataReset");
+		Assert.All (Enumerable.Range (1, 4), i => Assert.Equal ("最速タイム:999.00秒", Label ("StageTime" + i)));
+		Host.Start ();
 		Assert.All (Enumerable.Range (1, 4), i => Assert.Equal ("最速タイム:999.00秒", Label ("StageTime" + i)));
 	}
 

@@ -43,6 +43,10 @@ namespace UnityEngine {
 		public T GetComponent<T> () {
 			return gameObject.GetComponent<T> ();
 		}
+
+		public static T FindObjectOfType<T> () where T : Component {
+			return SceneManager.All<T> ().FirstOrDefault ();
+		}
 	}
 
 	public class Behaviour : Component {
