@@ -13,7 +13,7 @@ public class CameraPortRect_Controller : MonoBehaviour {
         cam = GetComponent<Camera>();
     }
     void LateUpdate() {
-        float screenAspect = (float)Screen.height / (float)Screen.width;
+        float screenAspect = (float)Screen.height / Screen.width;
         rect.Set(0, 0, 1, 1);
         if (baseAspect > screenAspect) {
             // Screen is wider than the base; e.g. ratio 0.45 gives width 0.8 centred with 0.1
