@@ -129,8 +129,8 @@ public class Ball_Controller : MonoBehaviour {
 	// セーブデータに記録を残す
 	void SaveDataWrite() {
 		BinaryWriter writer;
-		// The file is not truncated; each write rewrites the same 7-char header, a 2-byte version
-		// and four floats at the same offsets.
+		// The file is not truncated; each write rewrites the 7-char header and 2-byte version, and a
+		// faster time the four floats, at the same offsets.
 		writer = new BinaryWriter (new FileStream ("save.dat", FileMode.OpenOrCreate));
 		writer.Write('B');
 		writer.Write('R');

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Letterboxes the camera to a 9:16 portrait aspect (height/width 0.5625 is how this compares) by
-/// shrinking the viewport each frame.
+/// Letterboxes the camera to a 16:9 aspect (height/width 0.5625) by shrinking the viewport each
+/// frame.
 /// </summary>
 public class CameraPortRect_Controller : MonoBehaviour {
     readonly float baseAspect = 0.5625f;

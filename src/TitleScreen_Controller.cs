@@ -74,8 +74,7 @@ public class TitleScreen_Controller : MonoBehaviour {
 		} else {
 			SaveDataRead();
 		}
-		// Find only locates active objects, so this hides TimeReset once; later Starts in the same
-		// session find nothing.
+		// Find only locates active objects; each load of the title lays out TimeReset active again.
 		GameObject.Find ("TimeReset").SetActive(false);
 		GameObject.Find ("StageTime1").GetComponent<Text> ().text = "最速タイム:" + stagetime[0].ToString ("F2") + "秒";
 		GameObject.Find ("StageTime2").GetComponent<Text> ().text = "最速タイム:" + stagetime[1].ToString ("F2") + "秒";
